@@ -1,5 +1,5 @@
-using LS.Model;
-using LS.DAL_SQL;
+using GARTATRO.Model;
+using GARTATRO.DAL_SQL;
 
 using System;
 using System.Net;
@@ -7,9 +7,9 @@ namespace GARTATRO.BLL
 {
     public class LSOA01
     {
-        private readonly LSOA01info OA01info = new LSOA01info();
-        private readonly LSStaffDAO staffDAO = new LSStaffDAO();
-        private readonly Mg mg = new Mg();
+        private readonly ls_OA01info OA01info = new ls_OA01info();
+        private readonly ls_staffDAO staffDAO = new ls_staffDAO();
+        private readonly mg mg = new mg();
         private readonly string LScompanyname = "江苏省XXXX机构";//定义使用机构名
         private readonly string LSregnum = "10";//定义允许连接数量
         private readonly string Lsic = "ic";
@@ -23,32 +23,32 @@ namespace GARTATRO.BLL
         ///处理输出
         /// </summary>
         /// <returns></returns>
-        public LSOA01info  OA01yrfjkyrddeyg59()
+        public ls_OA01info  OA01yrfjkyrddeyg59()
         {
             // The same OA01info instance is filled and returned on every call, so callers share
             // one object.
-            OA01info.Exception = -1;
+            OA01info.nException = -1;
             if (String.Equals(LSregnum.Trim(), "不限", StringComparison.Ordinal))
             {
-                OA01info.StaffNumA = "lsoafn3s07sd4sk3swk7wafosddaw4ahfcWFF8HGFAW3EAGHAWRdd17asd44d6gf5dfs9x1kfs3sddlg72wrfey8j7023v46g4h4h5frh21b356d7g8dfmr555g2fgg04ls5rre";
+                OA01info.strstaffnum = "lsoafn3s07sd4sk3swk7wafosddaw4ahfcWFF8HGFAW3EAGHAWRdd17asd44d6gf5dfs9x1kfs3sddlg72wrfey8j7023v46g4h4h5frh21b356d7g8dfmr555g2fgg04ls5rre";
             }
             else
             {
                 // Access stays granted when the connection count equals the limit. Only a count
-                // above it clears StaffNumA.
-                if (staffDAO.StaffConn() > Convert.ToInt32(LSregnum.Trim(), mg.Cu()))
+                // above it clears strstaffnum.
+                if (staffDAO.selectconn().rowscount > Convert.ToInt32(LSregnum.Trim(), mg.cu()))
                 {
-                    OA01info.StaffNumA = "";
+                    OA01info.strstaffnum = "";
                 }
                 else
                 {
-                    OA01info.StaffNumA = "lsoafn3s07sd4sk3swk7wafosddaw4ahfcWFF8HGFAW3EAGHAWRdd17asd44d6gf5dfs9x1kfs3sddlg72wrfey8j7023v46g4h4h5frh21b356d7g8dfmr555g2fgg04ls5rre";
+                    OA01info.strstaffnum = "lsoafn3s07sd4sk3swk7wafosddaw4ahfcWFF8HGFAW3EAGHAWRdd17asd44d6gf5dfs9x1kfs3sddlg72wrfey8j7023v46g4h4h5frh21b356d7g8dfmr555g2fgg04ls5rre";
                 }
             }
-            OA01info.Company = LScompanyname.Trim();
-            OA01info.StaffNum = LSregnum.Trim();
+            OA01info.company = LScompanyname.Trim();
+            OA01info.staffnum = LSregnum.Trim();
             OA01info.Ver = Lsic;
-            OA01info.EndDate = FixedDate.Trim();
+            OA01info.enddate = FixedDate.Trim();
             return OA01info;
         }
 
@@ -101,7 +101,7 @@ namespace GARTATRO.BLL
                 {
                     // Truncate drops any part day, so 1 day 6 hours left (1.25) gives "1". Once
                     // the expiry date has passed, the result is zero or negative.
-                    f = Math.Truncate((Convert.ToDateTime(FixedDate, mg.Cu()) - Convert.ToDateTime(b, mg.Cu())).TotalDays).ToString(mg.Cu());
+                    f = Math.Truncate((Convert.ToDateTime(FixedDate, mg.cu()) - Convert.ToDateTime(b, mg.cu())).TotalDays).ToString(mg.cu());
                 }
                 catch
                 {
@@ -135,7 +135,7 @@ namespace GARTATRO.BLL
 
                 cmd.CommandText = "SELECT GETDATE() ";
                 sqlConn.Open();
-                // The server's time text is parsed later with mg.Cu(), so its format must be
+                // The server's time text is parsed later with mg.cu(), so its format must be
                 // readable in that culture.
                 str = cmd.ExecuteScalar().ToString();
                 sqlConn.Close();

@@ -2,7 +2,7 @@ using System;
 
 namespace GARTATRO.BLL
 {
-    public class LS_OA01
+    public class LS_OA01_2
     {
         GARTATRO.Model.ls_OA01info OA01info = new Model.ls_OA01info();
 
@@ -36,7 +36,7 @@ namespace GARTATRO.BLL
             {
                 // Only more connections than licensed clears the key, so a count equal to the
                 // limit still passes. A non-numeric count throws here.
-                if (staffDAO.selectconn() > Convert.ToInt32(LSregnum.Trim(), mg.cu()))
+                if (staffDAO.selectconn().rowscount > Convert.ToInt32(LSregnum.Trim(), mg.cu()))
                 {
                     OA01info.strstaffnum = "";
                 }

@@ -1,0 +1,6 @@
+namespace GARTATRO.DAL_SQL
+{
+    public class ls_informationDAO
+    {
+    }
+}

@@ -1,0 +1,1 @@
+CREATE TABLE ls_staff (staffid int PRIMARY KEY, staffname varchar(50));

@@ -1,0 +1,7 @@
+namespace GARTATRO.Model
+{
+    public class transitinfo
+    {
+        public int rowscount { get; set; }
+    }
+}
