@@ -63,7 +63,7 @@ static NpgsqlConnection Login(byte[] d, BinaryWriter w)
     {
         pg.Open();
     }
-    catch (Exception e) when (e is NpgsqlException)
+    catch (NpgsqlException e)
     {
         pg.Dispose();
         Error(w, 18456, 14, e.Message);
