@@ -1,4 +1,5 @@
 using GARTATRO.BLL;
+using GARTATRO.Model;
 using Npgsql;
 using System;
 using System.Globalization;
@@ -36,12 +37,13 @@ public class JobTests
         try
         {
             SetStaff(10);
-            LS_OA01 oa01 = new LS_OA01();
-            Assert.NotEmpty(oa01.OA01yrfjkyrddeyg59().strstaffnum);
-            Assert.NotEmpty(oa01.OA01yrfjkyrddeyg59().strstaffnum2);
+            ls_OA01info info = new LS_OA01().OA01yrfjkyrddeyg59();
+            Assert.NotEmpty(info.strstaffnum);
+            Assert.NotEmpty(info.strstaffnum2);
             Assert.NotEmpty(new LS_OA01_2().OA01yrfjkyrddeyg59().strstaffnum);
-            Assert.Equal("10", new LSOA01().OA01yrfjkyrddeyg59().staffnum);
-            Assert.NotEmpty(new LSOA01().OA01yrfjkyrddeyg59().strstaffnum);
+            info = new LSOA01().OA01yrfjkyrddeyg59();
+            Assert.Equal("10", info.staffnum);
+            Assert.NotEmpty(info.strstaffnum);
 
             SetStaff(11);
             Assert.Empty(new LS_OA01().OA01yrfjkyrddeyg59().strstaffnum);
