@@ -1,4 +1,4 @@
-// Does the calling program's part: creates each class and prints the result of every job it has.
+// Does the calling program's part: creates each class and prints every answer it gives.
 using GARTATRO.BLL;
 using GARTATRO.Model;
 using System;

@@ -6,7 +6,7 @@ using System.Globalization;
 using Xunit;
 
 // The tests of one class run one at a time, so the staff rows written by one are not seen by another.
-public class JobTests
+public class LicenceCheckTests
 {
     [Fact]
     public void ComponentsOfEachClass()
